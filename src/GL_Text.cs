@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class GL_Text : MonoBehaviour
+{
+
+    void Start()
+    {
+
+    }
+
+
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum GlassesStyle
+{
+	Cat_Eye,
+	Oval,
+	Square,
+	Wayfarer,
+	Horn,
+	Round
+}
