@@ -8,7 +8,7 @@ public class UnityForSQL : MonoBehaviour {
 	
 	public string result;
 	
-	private string mainURL = "http://service.example/conn2db.jsp";
+	public string mainURL = "http://service.example/conn2db.jsp";
 	
 	public FeedbackInformation theFeedbackInformation;
 	

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum FaceShape
+{
+	Oval,
+	Round,
+	Square,
+	Base_Up_Triangle,
+	Base_Down_Triangle
+}
