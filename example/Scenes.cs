@@ -15,7 +15,7 @@ public static partial class Scenes
         Player.Scenes.Add(new KeyValuePair<string, Action>("Init", Init));
         Player.Scenes.Add(new KeyValuePair<string, Action>("Try", Try));
         Player.Scenes.Add(new KeyValuePair<string, Action>("Loading", Loading));
-        Player.Scenes.Add(new KeyValuePair<string, Action>("Main", Main));
+        Player.Scenes.Add(new KeyValuePair<string, Action>("Main", MainScene));
     }
 
     static void Init()
@@ -62,7 +62,7 @@ public static partial class Scenes
     static readonly string[] Moves = { "gongfu", "zhanli", "chongzi", "dancer", "haqie", "jiaohuaquanquan", "moduzi", "motou" };
     static readonly string[] MoveButtons = { "littleapply", "gangnam_style_2", "xingzou", "bukaixin", "huanhu" };
 
-    static void Main()
+    static void MainScene()
     {
         GameObject arCamera = Go("ARCamera", null, 0, 0);
         arCamera.tag = "MainCamera";

@@ -62,7 +62,8 @@ namespace UnityEngine
         {
             frame++;
             GL.lines = 0;
-            List<MonoBehaviour> behaviours = Active<MonoBehaviour>().ToList();
+            // A behaviour enabled during this frame gets its Start and Update from the next frame on.
+            List<MonoBehaviour> behaviours = Active<MonoBehaviour>().Where(b => b.enabled).ToList();
             foreach (MonoBehaviour b in behaviours)
                 if (!b.started && Alive(b)) { b.started = true; Send(b, "Start"); }
             foreach (MonoBehaviour b in behaviours)
@@ -406,7 +407,7 @@ namespace UnityEngine
                 return "Animator state " + a.GetCurrentAnimatorStateInfo(0).state + " bools [" + string.Join(", ", a.bools) + "]";
             string type = c.GetType().Name;
             if (!type.StartsWith("UI") || !((Behaviour)c).enabled) return null;
-            foreach (string member in new[] { "text", "spriteName", "mainTexture", "value" })
+            foreach (string member in new[] { "text", "spriteName", "mainTexture", "value", "depth" })
             {
                 object v = c.GetType().GetProperty(member)?.GetValue(c) ?? c.GetType().GetField(member)?.GetValue(c);
                 if (v != null) return type + " " + (v is string s ? "\"" + s.Replace("\n", "\\n") + "\"" : v);

@@ -13,7 +13,7 @@ namespace UnityEngine
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public static Vector2 operator *(Vector2 v, float f) { return new Vector2(v.x * f, v.y * f); }
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-        public override string ToString() { return "(" + x.ToString("0.0") + ", " + y.ToString("0.0") + ")"; }
+        public override string ToString() { return "(" + x.ToString("0.0##") + ", " + y.ToString("0.0##") + ")"; }
     }
 
     public struct Vector3
@@ -33,7 +33,7 @@ namespace UnityEngine
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
         public override bool Equals(object o) { return o is Vector3 v && v == this; }
         public override int GetHashCode() { return (x, y, z).GetHashCode(); }
-        public override string ToString() { return "(" + x.ToString("0.0") + ", " + y.ToString("0.0") + ", " + z.ToString("0.0") + ")"; }
+        public override string ToString() { return "(" + x.ToString("0.0##") + ", " + y.ToString("0.0##") + ", " + z.ToString("0.0##") + ")"; }
     }
 
     // Kept as Euler angles: the stand-in composes no rotations.
