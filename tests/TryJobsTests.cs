@@ -230,7 +230,9 @@ public class TryJobsTests
     public void BackToTheCatStopsTheTracker()
     {
         App app = new App("FirstTime=1").TryPage();
+        Tracker tracker = App.Get<Tracker>("Tracker");
         app.Run("click UIRoot/TryPage/CatAIBtn");
+        Assert.False(tracker.camTex.isPlaying);
         Assert.Equal("Loading", Player.SceneName);
         Assert.Equal(3, PlayerPrefs.GetInt("SceneID"));
         app.WaitFor("Main");

@@ -64,8 +64,7 @@ namespace UnityEngine
             GL.lines = 0;
             // A behaviour enabled during this frame gets its Start and Update from the next frame on.
             List<MonoBehaviour> behaviours = Active<MonoBehaviour>().Where(b => b.enabled).ToList();
-            foreach (MonoBehaviour b in behaviours)
-                if (!b.started && Alive(b)) { b.started = true; Send(b, "Start"); }
+            StartPending(behaviours);
             foreach (MonoBehaviour b in behaviours)
                 if (b.started && Alive(b)) Send(b, "Update");
             RunRoutines(false);
@@ -98,6 +97,13 @@ namespace UnityEngine
             }
             Input.touches.Clear();
             Input.keyDown = null;
+        }
+
+        // Start comes before a behaviour's first Update and before the first input it gets.
+        static void StartPending(IEnumerable<MonoBehaviour> behaviours)
+        {
+            foreach (MonoBehaviour b in behaviours.ToList())
+                if (!b.started && Alive(b)) { b.started = true; Send(b, "Start"); }
         }
 
         static bool Alive(MonoBehaviour b) { return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy; }
@@ -345,6 +351,7 @@ namespace UnityEngine
             string[] numbers = (arg + " " + rest).Split(' ', StringSplitOptions.RemoveEmptyEntries);
             try
             {
+                if (command == "click" || command == "type" || command == "send") StartPending(Active<MonoBehaviour>());
                 switch (command)
                 {
                     case "click": Target(arg)?.SendMessage("OnClick"); break;

@@ -18,7 +18,6 @@ namespace UnityEngine
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         public static void LoadLevel(int index) { Player.pending = new AsyncOperation(index); }
-        public static void LoadLevel(string name) { LoadLevel(Player.SceneIndex(name)); }
         public static AsyncOperation LoadLevelAsync(int index) { return Player.pending = new AsyncOperation(index) { started = DateTime.Now }; }
         public static AsyncOperation LoadLevelAsync(string name) { return LoadLevelAsync(Player.SceneIndex(name)); }
         public static void OpenURL(string url) { Player.Out.WriteLine("OpenURL " + url); }
@@ -114,7 +113,6 @@ namespace UnityEngine
         internal readonly Task<HttpResponseMessage> request;
         public WWW(string url) { request = client.GetAsync(url); }
         public WWW(string url, WWWForm form) { request = client.PostAsync(url, new FormUrlEncodedContent(form.fields)); }
-        public bool isDone { get { return request.IsCompleted; } }
         public string error
         {
             get
@@ -151,10 +149,10 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center, size = Vector3.one;
+        public Vector3 size = Vector3.one;
         internal bool Overlaps(BoxCollider o)
         {
-            Vector3 a = transform.position + center, b = o.transform.position + o.center;
+            Vector3 a = transform.position, b = o.transform.position;
             return Math.Abs(a.x - b.x) * 2 < size.x + o.size.x && Math.Abs(a.y - b.y) * 2 < size.y + o.size.y
                 && Math.Abs(a.z - b.z) * 2 < size.z + o.size.z;
         }
@@ -167,10 +165,10 @@ namespace UnityEngine
         {
             hit = new RaycastHit();
             foreach (BoxCollider box in Player.Active<BoxCollider>()
-                         .Where(b => Math.Abs(b.transform.position.x + b.center.x - ray.origin.x) * 2 <= b.size.x
-                                  && Math.Abs(b.transform.position.y + b.center.y - ray.origin.y) * 2 <= b.size.y
-                                  && b.transform.position.z + b.center.z + b.size.z / 2 >= ray.origin.z)
-                         .OrderBy(b => b.transform.position.z + b.center.z))
+                         .Where(b => Math.Abs(b.transform.position.x - ray.origin.x) * 2 <= b.size.x
+                                  && Math.Abs(b.transform.position.y - ray.origin.y) * 2 <= b.size.y
+                                  && b.transform.position.z + b.size.z / 2 >= ray.origin.z)
+                         .OrderBy(b => b.transform.position.z))
             {
                 hit.collider = box;
                 return true;
