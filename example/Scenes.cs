@@ -2,6 +2,7 @@
 // 0 Init, 1 Try, 2 Loading, 3 Main. Art is a blank placeholder: sprites and textures are names.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -64,7 +65,7 @@ public static partial class Scenes
 
     static void MainScene()
     {
-        GameObject arCamera = Go("ARCamera", null, 0, 0);
+        GameObject arCamera = Go("ARCamera");
         arCamera.tag = "MainCamera";
         arCamera.transform.localPosition = new Vector3(0, 0, -10);
         Add<Camera>(arCamera);
@@ -72,8 +73,8 @@ public static partial class Scenes
         GameObject cat = Go("Cat", null, 240, 320);
         Add<Animator>(cat);
         Add<AudioSource>(cat);
-        playanimations cat_ = Add<playanimations>(cat);
-        cat_.ARCamera = arCamera;
+        playanimations animations = Add<playanimations>(cat);
+        animations.ARCamera = arCamera;
         GameObject head = Go("head", cat, 0, 150);
         head.tag = "head";
         Add<BoxCollider>(head).size = new Vector3(200, 100, 10);
@@ -81,28 +82,19 @@ public static partial class Scenes
         belly.tag = "duzi";
         Add<BoxCollider>(belly).size = new Vector3(200, 150, 10);
 
-        List<GameObject> effects = new List<GameObject>();
-        List<AudioClip> sounds = new List<AudioClip>();
-        GameObject effectRoot = Go("Effects", cat);
-        foreach (string move in Moves) Effect(move, effectRoot, effects, sounds);
-        foreach (string move in MoveButtons) Effect(move, effectRoot, effects, sounds);
-        cat_.Effect = effects.ToArray();
-        cat_.Sounds = sounds.ToArray();
+        GameObject effects = Go("Effects", cat);
+        string[] names = Moves.Concat(MoveButtons).ToArray();
+        animations.Effect = Array.ConvertAll(names, m => Go(m, effects, active: false));
+        animations.Sounds = Array.ConvertAll(names, m => new AudioClip { name = m });
 
         GameObject root = Go("UIRoot");
-        cat_.Container = Go("Container", root, 0, -280);
-        cat_._buttons = Array.ConvertAll(MoveButtons, m => Button(m, cat_.Container, null, null));
-        Button("TipsBtn", root, cat_, "Tips");
-        cat_.tips = Go("Tips", root, active: false);
-        Label("Text", cat_.tips, "点击小猫的头或肚子，它会有反应；点击按钮让它跳舞");
-        Button("CloseBtn", cat_.tips, cat_, "CloseTips");
-        Button("TryOnBtn", root, cat_, "LoadTry");
-    }
-
-    static void Effect(string move, GameObject parent, List<GameObject> effects, List<AudioClip> sounds)
-    {
-        effects.Add(Go(move, parent, active: false));
-        sounds.Add(new AudioClip { name = move });
+        animations.Container = Go("Container", root, 0, -280);
+        animations._buttons = Array.ConvertAll(MoveButtons, m => Button(m, animations.Container, null, null));
+        Button("TipsBtn", root, animations, "Tips");
+        animations.tips = Go("Tips", root, active: false);
+        Label("Text", animations.tips, "点击小猫的头或肚子，它会有反应；点击按钮让它跳舞");
+        Button("CloseBtn", animations.tips, animations, "CloseTips");
+        Button("TryOnBtn", root, animations, "LoadTry");
     }
 
     static GameObject[] Points(GameObject parent)
@@ -126,9 +118,9 @@ public static partial class Scenes
         return go.AddComponent<T>();
     }
 
-    static UILabel Label(string name, GameObject parent, string text, float x = 0, float y = 0)
+    static UILabel Label(string name, GameObject parent, string text)
     {
-        UILabel label = Add<UILabel>(Go(name, parent, x, y));
+        UILabel label = Add<UILabel>(Go(name, parent));
         label.text = text;
         return label;
     }
@@ -141,9 +133,9 @@ public static partial class Scenes
     }
 
     // A button wired to its target's method, as UIButton.onClick is set in the editor.
-    static UIButton Button(string name, GameObject parent, MonoBehaviour target, string method, float x = 0, float y = 0)
+    static UIButton Button(string name, GameObject parent, MonoBehaviour target, string method)
     {
-        UIButton button = Add<UIButton>(Sprite(name, parent, name, x, y).gameObject);
+        UIButton button = Add<UIButton>(Sprite(name, parent, name).gameObject);
         button.normalSprite = name;
         if (target != null) button.onClick.Add(new EventDelegate(target, method));
         return button;
