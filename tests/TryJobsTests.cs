@@ -11,7 +11,7 @@ public class TryJobsTests
     const string Colours = "UIRoot/TryPage/Materials/Materials_Panel/Grid/GlassesMaterialItem(Clone)";
 
     [Fact]
-    public void TrackingUnzipsTheTrackerFilesPushesFramesAndGlassesFollowThePose()
+    public void TrackingMovesTheGlassesFitsTheVideoQuadAndDrawsTheFeatureLines()
     {
         App app = new App().Start("Try");
         app.Run("frames 1");
