@@ -48,7 +48,7 @@ public class ServerJobsTests
         {
             new App(server: server.Url).TryPage();
             string row = server.Rows("SELECT device_id, face_type, model, system, relat_coord FROM users").Single();
-            Assert.StartsWith(Device + "|Oval|" + SystemInfo.deviceModel + "|" + SystemInfo.operatingSystem + "|0/-0.1/0/", row);
+            Assert.StartsWith(Device + "|Round|" + SystemInfo.deviceModel + "|" + SystemInfo.operatingSystem + "|0/-0.1/0/", row);
         }
     }
 
@@ -112,10 +112,10 @@ public class ServerJobsTests
             app.Run("frames 1");
             Assert.Equal("购买记录已保存", sql.result);
             Assert.Equal(new[] { Device + "|https://shop.example/glasses/Horn01" }, server.Rows("SELECT device_id, link FROM purchases"));
-            sql.SQL_R_UsersFun("face_type", "Oval");
+            sql.SQL_R_UsersFun("face_type", "Round");
             app.Run("frames 1");
             Assert.Single(server.Rows("SELECT * FROM logins"));
-            sql.SQL_R_UsersFun("face_type", "Round");
+            sql.SQL_R_UsersFun("face_type", "Oval");
             app.Run("frames 1");
             Assert.Equal("0", sql.result);
             sql.SQL_R_UsersFun("device_id = device_id; DROP TABLE users; --", "x");

@@ -63,16 +63,16 @@ public class TryJobsTests
         app.Run("frames 40");
         Assert.True(app.Shown("UIRoot/EnterPage/AimAtCamPage"));
         app.Run("frames 25");
-        Assert.Contains("系统鉴定你的脸型\\n鹅蛋脸", app.Line("UIRoot/EnterPage/FaceShapePage/Label"));
-        Assert.Contains("Face04", app.Line("UIRoot/EnterPage/FaceShapePage/Face"));
-        Assert.Equal(FaceShape.Oval, UseManagerClass._instance.FitforFace);
+        Assert.Contains("系统鉴定你的脸型\\n圆脸", app.Line("UIRoot/EnterPage/FaceShapePage/Label"));
+        Assert.Contains("Face08", app.Line("UIRoot/EnterPage/FaceShapePage/Face"));
+        Assert.Equal(FaceShape.Round, UseManagerClass._instance.FitforFace);
         app.Run("frames 60");
         Assert.False(app.Shown("UIRoot/EnterPage"));
         Assert.True(app.Shown("UIRoot/TryPage"));
         Assert.True(app.Shown("Glasses01/Wayfarer01"));
     }
 
-    static string[] Listed(App app)
+    static string[] Listed()
     {
         return App.Get<Transform>("UIRoot/TryPage/Recommend_Panel/Grid").GetComponentsInChildren<ThisGlassesItemUrl>().Select(i => i.ThisItemURL.Split('/').Last()).ToArray();
     }
@@ -81,12 +81,12 @@ public class TryJobsTests
     public void RecommendationsFollowTheFaceShapeChosenFromTheMenu()
     {
         App app = new App().TryPage();
-        Assert.Equal(new[] { "Wayfarer01", "CatEye01", "Round01", "Horn01", "Square01" }, Listed(app));
+        Assert.Equal(new[] { "Wayfarer01", "CatEye01", "Square01" }, Listed());
         app.Run("click UIRoot/TryPage/UseFace");
         Assert.True(app.Shown("UIRoot/TryPage/FaceMenu"));
         app.Run("click UIRoot/TryPage/FaceMenu/Base_Down_Triangle", "frames 1");
         Assert.False(app.Shown("UIRoot/TryPage/FaceMenu"));
-        Assert.Equal(new[] { "Wayfarer01", "Horn01" }, Listed(app));
+        Assert.Equal(new[] { "Wayfarer01", "Horn01" }, Listed());
         Assert.Contains("Face01", app.Line("UIRoot/TryPage/UseFace"));
         Assert.Contains(Items + "  UIButton | pos (115.1, -250.0, 0.0)", app.Screen());
         app.Run("click UIRoot/TryPage/UseFace", "click UIRoot/TryPage/FaceMenu/Close");
@@ -111,12 +111,12 @@ public class TryJobsTests
     public void SizeLabelAndLostTrackingRechecksTheFaceShape()
     {
         App app = new App().TryPage();
-        Assert.Contains("推\\n荐\\n尺\\n寸\\n：\\n42\\n口\\n16\\n—\\n125", app.Line("UIRoot/TryPage/SizeLabel"));
-        app.Run("click UIRoot/TryPage/UseFace", "click UIRoot/TryPage/FaceMenu/Round");
-        Assert.Equal(FaceShape.Round, UseManagerClass._instance.FitforFace);
-        app.Run("pause", "resume", "frames 100");
+        Assert.Contains("推\\n荐\\n尺\\n寸\\n：\\n42\\n口\\n16\\n—\\n129", app.Line("UIRoot/TryPage/SizeLabel"));
+        app.Run("click UIRoot/TryPage/UseFace", "click UIRoot/TryPage/FaceMenu/Oval");
         Assert.Equal(FaceShape.Oval, UseManagerClass._instance.FitforFace);
-        Assert.Contains("Face04", app.Line("UIRoot/TryPage/UseFace"));
+        app.Run("pause", "resume", "frames 100");
+        Assert.Equal(FaceShape.Round, UseManagerClass._instance.FitforFace);
+        Assert.Contains("Face08", app.Line("UIRoot/TryPage/UseFace"));
     }
 
     [Fact]
@@ -125,13 +125,13 @@ public class TryJobsTests
         App app = new App().TryPage();
         app.Run("move " + Items + "[0] 100 100", "frames 1");
         Assert.True(app.Shown("UIRoot/TryPage"));
-        app.Run("move " + Items + "[3] 100 100");
+        app.Run("move " + Items + "[2] 100 100");
         Assert.False(app.Shown("UIRoot/TryPage"));
         string screen = app.Screen();
         foreach (string shown in new[] { "OriginalPrice  UILabel \"￥168\"", "OriginalStyle  UILabel \"经典方框\"", "OriginalFunction  UILabel \"防蓝光\"",
-                     "OriginalGoodComments  UILabel \"98.6\"", "ContrastPrice  UILabel \"￥299\"", "ContrastStyle  UILabel \"半框眉线\"",
-                     "ContrastFunction  UILabel \"商务\"", "ContrastGoodComments  UILabel \"96.8\"", "Main Camera 02  Camera rect (0, 0, 1.2, 0.5)",
-                     "Main Camera 01  Camera rect (0, 0.5, 1.2, 0.5)", "Glasses02/Horn01\n" })
+                     "OriginalGoodComments  UILabel \"98.6\"", "ContrastPrice  UILabel \"￥188\"", "ContrastStyle  UILabel \"方形全框\"",
+                     "ContrastFunction  UILabel \"防辐射\"", "ContrastGoodComments  UILabel \"94.1\"", "Main Camera 02  Camera rect (0, 0, 1.2, 0.5)",
+                     "Main Camera 01  Camera rect (0, 0.5, 1.2, 0.5)", "Glasses02/Square01\n" })
             Assert.Contains(shown, screen);
         app.Run("click UIRoot/ComparePage/Back");
         Assert.True(app.Shown("UIRoot/TryPage"));
