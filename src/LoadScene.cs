@@ -42,6 +42,7 @@ public class LoadScene : MonoBehaviour
                 StartIsPercentage();
                 yield return new WaitForEndOfFrame();
             }
+            yield return new WaitForEndOfFrame();
         }
         toProgress = 100;
         while (disPlayProgress < toProgress)

@@ -3,7 +3,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -45,14 +44,10 @@ public class App
         return Output.ToString().Substring(from);
     }
 
-    // Lets frames pass, as a person waits, until the scene opens (a load takes time).
+    // Lets frames pass, as a person waits, until the scene opens (a load takes frames).
     public void WaitFor(string scene)
     {
-        for (int i = 0; i < 500 && Player.SceneName != scene; i++)
-        {
-            Run("frames 1");
-            Thread.Sleep(5);
-        }
+        for (int i = 0; i < 500 && Player.SceneName != scene; i++) Run("frames 1");
         Assert.Equal(scene, Player.SceneName);
     }
 

@@ -18,23 +18,23 @@ namespace UnityEngine
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         public static void LoadLevel(int index) { Player.pending = new AsyncOperation(index); }
-        public static AsyncOperation LoadLevelAsync(int index) { return Player.pending = new AsyncOperation(index) { started = DateTime.Now }; }
+        public static AsyncOperation LoadLevelAsync(int index) { return Player.pending = new AsyncOperation(index) { started = Player.frame }; }
         public static AsyncOperation LoadLevelAsync(string name) { return LoadLevelAsync(Player.SceneIndex(name)); }
         public static void OpenURL(string url) { Player.Out.WriteLine("OpenURL " + url); }
         public static void Quit() { Player.Out.WriteLine("Application.Quit"); Player.quit = true; }
     }
 
-    // A background load: progress grows with the time elapsed, up to 0.9 after 0.3 s.
+    // A background load: progress grows with the frames that pass, up to 0.9 after 9 frames.
     public class AsyncOperation
     {
         internal readonly int scene;
-        internal DateTime? started;
+        internal int? started;
         internal AsyncOperation(int scene) { this.scene = scene; }
         public bool isDone { get; internal set; }
         public bool allowSceneActivation = true;
         public float progress
         {
-            get { return isDone ? 1 : started == null ? 0.9f : Math.Min(0.9f, (float)(DateTime.Now - started.Value).TotalSeconds * 3); }
+            get { return isDone ? 1 : started == null ? 0.9f : Math.Min(0.9f, (Player.frame - started.Value) * 0.1f); }
         }
     }
 
