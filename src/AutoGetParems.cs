@@ -23,10 +23,10 @@ public class AutoGetParems : MonoBehaviour
         if (PanxTracker.TrackerStatus == 3)
         {
             isLoseUse = true;
-            LoseUseResetInit();
         }
         if (isLoseUse && PanxTracker.TrackerStatus == 1)
         {
+            LoseUseResetInit();
             if (res != UseManagerClass._instance.FitforFace)
             {
                 UseManagerClass._instance.FitforFace = res;

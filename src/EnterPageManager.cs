@@ -72,13 +72,10 @@ public class EnterPageManager : MonoBehaviour
 
     void PanxFaceShapeDetect()
     {
-        if (PanxTracker.TrackerStatus != 1)
+        if (PanxTracker.TrackerStatus == 1)
         {
             float[] Features = PanxTracker.GetFeaturePoints3DRelative(new int[] { 11, 1, 11, 2, 10, 10, 10, 8, 2, 14, 2, 12, 2, 1, 2, 11, 2, 13, 10, 7, 10, 9, 11, 3 });
             res = PanxTracker.GetFaceShape(Features);
-        }
-        else
-        {
             //获取人脸信息
             isDetectionFace = false;
             FaceShapePage.gameObject.SetActive(true);

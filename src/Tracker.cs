@@ -206,7 +206,7 @@ public class Tracker : MonoBehaviour
         if (device.isFrontFacing){
             flip = 1;
         }
-        _trackFromImage(camTex.width,camTex.height,orientation,0);
+        _trackFromImage(camTex.width,camTex.height,orientation,flip);
         // GetPixels32 needs exactly width × height entries. StartTracker reallocates this array
         // whenever the camera restarts.
         camData = new Color32[camTex.width * camTex.height];
@@ -438,7 +438,7 @@ public class Tracker : MonoBehaviour
         {
             flip = 1;
         }
-        _trackFromImage(camTex.width,camTex.height,orientation,0);
+        _trackFromImage(camTex.width,camTex.height,orientation,flip);
         camData = new Color32[camTex.width * camTex.height];
     	trackingStarted = true;
         clicked = true;

@@ -49,6 +49,8 @@ public class TryJobsTests
         app.Run("resume");
         Assert.True(tracker.camTex.isPlaying);
         Assert.Equal(3, tracker.TrackerStatus);
+        app.Run("frames 90");
+        Assert.Contains("pos (0.01, -0.02, 0.5) | rot (5.0, -10.0, 2.0)", app.Line("Glasses01"));
         Assert.Contains("Application.Quit", app.Run("key Escape"));
         Assert.True(Player.quit);
         Assert.Equal(0, tracker.TrackerStatus);

@@ -2,6 +2,8 @@
  * libVisageVision.so): it "sees" the face that the config file given to _initTracker describes.
  * Lines: "init_frames N" (frames in status 3 before status 1), "pose tx ty tz rx ry rz",
  * "focus F" and "point G I x2 y2 x y z rx ry rz" (2D, 3D and relative 3D position of point G.I).
+ * The file gives the face as tracked in flipped frames (the phone's front camera, flip 1); in
+ * unflipped frames the pose comes out mirrored. Feature points are known only while tracking (status 1).
  * Only the entry points that Tracker calls; those declared bool there return an int. */
 #include <stdio.h>
 #include <stdlib.h>
@@ -12,7 +14,7 @@
 typedef struct { int group, index; float at[8]; } Point; /* x2 y2 | x y z | rx ry rz */
 
 static Point points[MAX_POINTS];
-static int point_count, loaded, status, frames, init_frames;
+static int point_count, loaded, status, frames, init_frames, flipped;
 static float pose[6], focus;
 
 void _loadVisageVision(void) {}
@@ -43,7 +45,7 @@ void _initTracker(const char *configuration, int width, int height)
 /* A run starts only with a face to see. */
 void _trackFromImage(int width, int height, int orientation, int flip)
 {
-    if (loaded) { status = 3; frames = 0; }
+    if (loaded) { status = 3; frames = 0; flipped = flip; }
 }
 
 void _writeFrame(const unsigned char *pixelData)
@@ -56,7 +58,7 @@ void _stopTracker(void) { status = 0; }
 void _get3DData(float *tx, float *ty, float *tz, float *rx, float *ry, float *rz, int *trackStatus)
 {
     float *out[6] = { tx, ty, tz, rx, ry, rz };
-    for (int i = 0; i < 6; i++) *out[i] = status ? pose[i] : 0;
+    for (int i = 0; i < 6; i++) *out[i] = status ? pose[i] * (!flipped && (i == 0 || i > 3) ? -1 : 1) : 0;
     *trackStatus = status;
 }
 
@@ -69,14 +71,15 @@ char *_getTrackingResults(void)
     return s;
 }
 
-/* Writes `dim` values a point from column `from`; an unknown point gives zeros and false. */
+/* Writes `dim` values a point from column `from`; an unknown point, or any while not tracking,
+ * gives zeros and false. */
 static int feature_points(int number, const int *groups, const int *indices, float *positions, int from, int dim)
 {
     int all = 1;
     for (int i = 0; i < number; i++) {
         Point *p = NULL;
         for (int k = 0; k < point_count && !p; k++)
-            if (points[k].group == groups[i] && points[k].index == indices[i]) p = &points[k];
+            if (status == 1 && points[k].group == groups[i] && points[k].index == indices[i]) p = &points[k];
         for (int d = 0; d < dim; d++) positions[i * dim + d] = p ? p->at[from + d] : 0;
         all &= p != NULL;
     }
