@@ -57,9 +57,9 @@ public class DrewFeatureLines_Points : MonoBehaviour
             return;
         }
 
-        float scale = Screen.width / PanxTracker.ImageWidth;
+        float scale = (float)Screen.width / PanxTracker.ImageWidth;
 
-        Width = scale;
+        Width = PanxTracker.ImageWidth * scale;
         Height = PanxTracker.ImageHeight * scale;
 
         if (PanxTracker.TrackerStatus != 1)

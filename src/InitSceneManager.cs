@@ -91,18 +91,18 @@ public class InitSceneManager : MonoBehaviour {
 	}
 	void LoadRunFun()
 	{
-		PointArr[runID].gameObject.SetActive(true);
-		runID++;
-		if (runID == PointArr.Length) 
-		{
-			runID = 0;
-		}
 		if (runID == 0)
 		{
 			for (int i = 0; i < PointArr.Length; i++)
 			{
 				PointArr[i].gameObject.SetActive(false);
 			}
+		}
+		PointArr[runID].gameObject.SetActive(true);
+		runID++;
+		if (runID == PointArr.Length) 
+		{
+			runID = 0;
 		}
 	}
 }

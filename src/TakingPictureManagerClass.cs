@@ -59,6 +59,9 @@ public class TakingPictureManagerClass : MonoBehaviour {
  tex.Apply();
    NGUIToolsObject.SetActive(true);
 		   
+ if(TakingPicture != null){
+   Destroy(TakingPicture);
+ }
  TakingPicture = tex;
  ShowThePicture();
    
@@ -92,7 +95,7 @@ public class TakingPictureManagerClass : MonoBehaviour {
   //获取本地系统时间
   private string GetLocalTime(){
       string LocalTime = null;
-	  LocalTime = DateTime.Now.Year.ToString()  + DateTime.Now.Month.ToString()  +DateTime.Now.Day.ToString() + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString()+DateTime.Now.Second.ToString(); 
+	  LocalTime = DateTime.Now.ToString("yyyyMMddHHmmssfff"); 
 	  PhotoPath = CreateFolder(Application.persistentDataPath,"xiaojingxiuxiu")+"/"+LocalTime+".png";
       return LocalTime;
   }

@@ -40,7 +40,7 @@ public class CatJobsTests
         int[] dots = Enumerable.Range(0, 9).Select(i => { app.Run("frames 8"); return GameObject.Find("UIRoot/Loading").GetComponentsInChildren<UISprite>().Length; }).ToArray();
         Assert.True(birds[0].transform.localPosition.x < x);
         Assert.NotEqual(before, birds.Select(b => b.spriteName).ToArray());
-        Assert.Equal(new[] { 0, 1, 2 }, dots.Distinct().OrderBy(n => n));
+        Assert.Equal(new[] { 1, 2, 3 }, dots.Distinct().OrderBy(n => n));
     }
 
     [Fact]
