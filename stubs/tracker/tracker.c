@@ -3,7 +3,8 @@
  * Lines: "init_frames N" (frames in status 3 before status 1), "pose tx ty tz rx ry rz",
  * "focus F" and "point G I x2 y2 x y z rx ry rz" (2D, 3D and relative 3D position of point G.I).
  * The file gives the face as tracked in flipped frames (the phone's front camera, flip 1); in
- * unflipped frames the pose comes out mirrored. Feature points are known only while tracking (status 1).
+ * unflipped frames the pose comes out mirrored. Feature points are known only while tracking
+ * (status 1).
  * Only the entry points that Tracker calls; those declared bool there return an int. */
 #include <stdio.h>
 #include <stdlib.h>
@@ -58,7 +59,8 @@ void _stopTracker(void) { status = 0; }
 void _get3DData(float *tx, float *ty, float *tz, float *rx, float *ry, float *rz, int *trackStatus)
 {
     float *out[6] = { tx, ty, tz, rx, ry, rz };
-    for (int i = 0; i < 6; i++) *out[i] = status ? pose[i] * (!flipped && (i == 0 || i > 3) ? -1 : 1) : 0;
+    static const float mirror[6] = { -1, 1, 1, 1, -1, -1 };
+    for (int i = 0; i < 6; i++) *out[i] = status ? pose[i] * (flipped ? 1 : mirror[i]) : 0;
     *trackStatus = status;
 }
 
