@@ -38,7 +38,7 @@ public class GlassesMaterialManager : MonoBehaviour {
                 Destroy(_UIMaterialPrefabArray[i].gameObject);
                 _UIMaterialPrefabArray[i] = null;
             }
-            ParentAddChild.transform.parent.GetComponent<Transform>().localPosition = new Vector3(-9.0f, -48.0f, 0f);
+            ParentAddChild.transform.parent.localPosition = new Vector3(-9.0f, -48.0f, 0f);
             ParentAddChild.transform.parent.GetComponent<UIPanel>().clipOffset = new Vector2(0f, 0f);
         }
         if (GlassesMaterialNum == 1)

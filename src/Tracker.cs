@@ -152,7 +152,7 @@ public class Tracker : MonoBehaviour
         // before it.
         Unzipper.Unzip();
         
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         warningText.GetComponent<Renderer>().enabled = false;
       
@@ -240,7 +240,7 @@ public class Tracker : MonoBehaviour
         // controllable object.
         _get3DData(out Translation.x, out Translation.y, out Translation.z, out Rotation.x, out Rotation.y, out Rotation.z, out TrackerStatus); 
 
-        TrackerActive = TrackerStatus == 0 ? false : true;
+        TrackerActive = TrackerStatus != 0;
         
         if (TrackerActive){
             //for each selected object apply the translation and rotation (since the object might not be at the identity as far as position and rotation goes)
@@ -267,9 +267,9 @@ public class Tracker : MonoBehaviour
         // 114.59156 is 2 × 180 / π, so the field of view is 2·atan(tf / Focus) in degrees. When
         // the image is wider than tall, tf = 1/ar. For example, tf 1 and Focus 1 give 90°. A Focus
         // of 0 gives tf/0 = infinity and 180°.
-        float ar = (float)ImageWidth / (float)ImageHeight;
-        float tf = ((float)ImageWidth) > ((float)ImageHeight) ? 1.0f / ar : 1.0f;
-        Camera.main.fieldOfView = 114.59156f * Mathf.Atan(tf / ((float)Focus));
+        float ar = (float)ImageWidth / ImageHeight;
+        float tf = ImageWidth > ImageHeight ? 1.0f / ar : 1.0f;
+        Camera.main.fieldOfView = 114.59156f * Mathf.Atan(tf / Focus);
 		
         if (texture == null){
           // Rounds up to the next power of two, e.g. 480 → log2 ≈ 8.91 → 9 → 512. The texture is
@@ -304,7 +304,7 @@ public class Tracker : MonoBehaviour
  	/// Returns 2 floats (x, y) per pair. For example, 4 ints make 2 points and 4 floats.
  	/// </summary>
  	public float[] GetFeaturePoints2D(int[] points){
-		int number = (int)points.Length/2;
+		int number = points.Length/2;
 		int[] groups = new int[number];
  		int[] indices = new int[number];
 		for (int i = 0; i < number;i++){
@@ -327,7 +327,7 @@ public class Tracker : MonoBehaviour
 	/// Returns 3 floats per pair, for 3D positions.
 	/// </summary>
 	public float[] GetFeaturePoints3D(int[] points){
-		int number = (int)points.Length/2;
+		int number = points.Length/2;
 		int[] groups = new int[number];
  		int[] indices = new int[number];
 		for (int i = 0; i < number;i++){
@@ -347,7 +347,7 @@ public class Tracker : MonoBehaviour
 	}
 	
 	public float[] GetFeaturePoints3DRelative(int[] points){
-		int number = (int)points.Length/2;
+		int number = points.Length/2;
 		int[] groups = new int[number];
  		int[] indices = new int[number];
 		for (int i = 0; i < number;i++){

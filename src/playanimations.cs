@@ -285,7 +285,7 @@ public class playanimations : MonoBehaviour
             ef.SetActive(false);
         }
 
-        _animator.SetBool("" + name + "", toggle);
+        _animator.SetBool(name, toggle);
 
        //播放和动作名称相同的特效
 		for(int i = 0; i < Effect.Length; i++){
