@@ -51,8 +51,7 @@ public class AutoGetParems : MonoBehaviour
     void getglasses()
     {
         float[] Features = PanxTracker.GetFeaturePoints3DRelative(new int[] { 3, 5, 3, 6, 3, 11, 3, 7, 10, 10 });
-        int[] Params = Get_Glasses_Parems.Glasses_params(Features);
-        ParemArr = Params;
+        ParemArr = Get_Glasses_Parems.Glasses_params(Features);
 
     }
 

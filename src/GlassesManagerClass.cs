@@ -71,10 +71,7 @@ public class GlassesManagerClass : MonoBehaviour {
             temp_GlassesItem.transform.localPosition = new Vector3(ParentAddChild.transform.localPosition.x,
                                                                   ParentAddChild.transform.localPosition.y,
                                                                   ParentAddChild.transform.localPosition.z);
-            GlassesTextures[] TempGlassTextrue = new GlassesTextures[RecommendGlassesList[i].GetGlassesTextures.Length];
-            TempGlassTextrue[0] = new GlassesTextures();
-            TempGlassTextrue[0] = RecommendGlassesList[i].GetGlassesTextures[0];
-            temp_GlassesItem.GetComponentInChildren<UITexture>().mainTexture = TempGlassTextrue[0].PreviewImg;
+            temp_GlassesItem.GetComponentInChildren<UITexture>().mainTexture = RecommendGlassesList[i].GetGlassesTextures[0].PreviewImg;
             temp_GlassesItem.GetComponent<ThisGlassesItemUrl>().ThisItemURL = RecommendGlassesList[i].Url;
             if (i == RecommendGlassesList.Count - 1)
             {

@@ -27,8 +27,7 @@ public class GlassesMaterialManager : MonoBehaviour {
     {
         
         currentTry = GlassesManagerClass._instance.OriginalTry;
-        GlassesTextures[] TempGlassTextrue = new GlassesTextures[currentTry.GetGlassesTextures.Length];
-        GlassesMaterialNum = TempGlassTextrue.Length;
+        GlassesMaterialNum = currentTry.GetGlassesTextures.Length;
         theGlassesMaterialPrefab = new GameObject[GlassesMaterialNum];
         UITexture[] _UIMaterialPrefabArray = ParentAddChild.GetComponentsInChildren<UITexture>();
         if (_UIMaterialPrefabArray != null)
@@ -44,9 +43,7 @@ public class GlassesMaterialManager : MonoBehaviour {
         if (GlassesMaterialNum == 1)
         {
             GameObject temp_Material = NGUITools.AddChild(ParentAddChild, GlassesMaterialPrefab);
-            TempGlassTextrue[0] = new GlassesTextures();
-            TempGlassTextrue[0] = currentTry.GetGlassesTextures[0];
-            temp_Material.GetComponent<UITexture>().mainTexture = TempGlassTextrue[0].PreviewImg;
+            temp_Material.GetComponent<UITexture>().mainTexture = currentTry.GetGlassesTextures[0].PreviewImg;
         }
         else
         {
@@ -54,9 +51,7 @@ public class GlassesMaterialManager : MonoBehaviour {
             {
                 theGlassesMaterialPrefab[i] = NGUITools.AddChild(ParentAddChild, GlassesMaterialPrefab);
                 UI_GlassesMaterialPrefab = theGlassesMaterialPrefab[i].GetComponent<UITexture>();
-                TempGlassTextrue[i] = new GlassesTextures();
-                TempGlassTextrue[i] = currentTry.GetGlassesTextures[i];
-                UI_GlassesMaterialPrefab.mainTexture = TempGlassTextrue[i].PreviewImg;
+                UI_GlassesMaterialPrefab.mainTexture = currentTry.GetGlassesTextures[i].PreviewImg;
             }
         }
         ScrollView.transform.localPosition = new Vector3(-9.0f, ScrollView.transform.localPosition.y, ScrollView.transform.localPosition.z);

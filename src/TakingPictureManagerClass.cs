@@ -94,8 +94,7 @@ public class TakingPictureManagerClass : MonoBehaviour {
 
   //获取本地系统时间
   private string GetLocalTime(){
-      string LocalTime = null;
-	  LocalTime = DateTime.Now.ToString("yyyyMMddHHmmssfff"); 
+      string LocalTime = DateTime.Now.ToString("yyyyMMddHHmmssfff"); 
 	  PhotoPath = CreateFolder(Application.persistentDataPath,"xiaojingxiuxiu")+"/"+LocalTime+".png";
       return LocalTime;
   }

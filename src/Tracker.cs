@@ -318,9 +318,7 @@ public class Tracker : MonoBehaviour
 	
 	
 	public string GetFeaturePoints2D(){
-		float[] feature = GetFeaturePoints2D(featureindex);
-		string features = FloatArrToString(feature);
-		return features;
+		return FloatArrToString(GetFeaturePoints2D(featureindex));
 	}
 	
 	/// <summary>
@@ -341,9 +339,7 @@ public class Tracker : MonoBehaviour
 	
 	
 	public string GetFeaturePoints3D(){
-		float[] feature = GetFeaturePoints3D(featureindex);
-		string features = FloatArrToString(feature);
-		return features;
+		return FloatArrToString(GetFeaturePoints3D(featureindex));
 	}
 	
 	public float[] GetFeaturePoints3DRelative(int[] points){
@@ -360,9 +356,7 @@ public class Tracker : MonoBehaviour
 	}
 	
 	public string GetFeaturePoints3DRelative(){
-		float[] feature = GetFeaturePoints3DRelative(featureindex);
-		string features = FloatArrToString(feature);
-		return features;
+		return FloatArrToString(GetFeaturePoints3DRelative(featureindex));
 	}
 	
 	/// <summary>

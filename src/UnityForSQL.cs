@@ -52,14 +52,7 @@ public class UnityForSQL : MonoBehaviour {
 	 StartCoroutine(SQL_R_Users(field,value));
 	}
 	
-	IEnumerator SQL_User(string u_device_id="0", string u_abs_coord="0", string u_relat_coord="0", string u_td_coord="0", string u_face_type="0", string u_model="0", string u_system="0"){
-	  string device_id=u_device_id;
-	  string abs_coord=u_abs_coord;
-	  string relat_coord=u_relat_coord;
-	  string td_coord=u_td_coord;
-	  string face_type=u_face_type;
-	  string model=u_model;
-	  string system=u_system;
+	IEnumerator SQL_User(string device_id="0", string abs_coord="0", string relat_coord="0", string td_coord="0", string face_type="0", string model="0", string system="0"){
 
 	  WWWForm form = new WWWForm();
 	  form.AddField("param", "SQL_c_user");
@@ -81,10 +74,7 @@ public class UnityForSQL : MonoBehaviour {
  
 	}
 	
-	IEnumerator SQL_Login(string l_device_id="0", string l_loc_lng="0", string l_loc_lat="0"){
-	  string device_id=l_device_id;
-	  string loc_lng=l_loc_lng;
-	  string loc_lat=l_loc_lat;
+	IEnumerator SQL_Login(string device_id="0", string loc_lng="0", string loc_lat="0"){
 	  
 	  string url_login = mainURL + "?param=SQL_c_login&device_id="+ device_id +"&loc_lng="+ loc_lng +"&loc_lat="+ loc_lat;
 	    
@@ -99,9 +89,7 @@ public class UnityForSQL : MonoBehaviour {
  
 	}
 	
-	IEnumerator SQL_Comment(string c_device_id="0", string c_comment="0"){
-	  string device_id=c_device_id;
-	  string comment=c_comment;
+	IEnumerator SQL_Comment(string device_id="0", string comment="0"){
 	  
 
 	  WWWForm form = new WWWForm();
@@ -119,9 +107,7 @@ public class UnityForSQL : MonoBehaviour {
 	  theFeedbackInformation.ShowResultInfo(result);
 	}
 	
-	IEnumerator SQL_Purchase(string p_device_id="0", string p_link="0"){
-	  string device_id=p_device_id;
-	  string link=p_link;
+	IEnumerator SQL_Purchase(string device_id="0", string link="0"){
 	  
 
 	  WWWForm form = new WWWForm();
@@ -139,9 +125,7 @@ public class UnityForSQL : MonoBehaviour {
  
 	}
 	
-	IEnumerator SQL_R_Users(string r_field="0", string r_value="0"){
-	  string field=r_field;
-	  string value=r_value;
+	IEnumerator SQL_R_Users(string field="0", string value="0"){
 	  
 	  string url_users = mainURL + "?param=SQL_r_users"+"&field="+ field +"&value="+ value;
 	    
