@@ -30,7 +30,7 @@ public class CompareColliderManger : MonoBehaviour
             {
                 if (itemURL == GlassesManagerClass._instance.ContrastGlassesList[i].Url)
                 {
-                    GlassesManagerClass._instance.OnEnableOriginalGlassesFun(GlassesManagerClass._instance.ContrastGlassesList[i]);
+                    GlassesManagerClass._instance.OnEnableContrastGlassesFun(GlassesManagerClass._instance.ContrastGlassesList[i]);
                     break;
                 }
             }

@@ -93,15 +93,6 @@ public class GlassesManagerClass : MonoBehaviour {
 		OriginalTry.gameObject.SetActive (true);
 	}
 
-	public void OnEnableOriginalGlassesFun(GlassesInfo currentContrastTry) 
-	{
-		if(ContrastTry !=null)
-		ContrastTry.gameObject.SetActive (false);
-
-		currentContrastTry.gameObject.SetActive (true);
-		ContrastTry = currentContrastTry;
-
-	}
 	public void OnDisableContrastGlassesFun() 
 	{
 		if(ContrastTry !=null)

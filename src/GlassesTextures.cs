@@ -8,7 +8,7 @@ public class GlassesTextures : MonoBehaviour
     private Material _Leg01Matrial;
     private Material _Leg02Matrial;
     private Material _LensMaterial;
-    private Material _PanMaterial;
+    private Material _PadMaterial;
 
     public Material Frame01Matrial
     {
@@ -74,12 +74,12 @@ public class GlassesTextures : MonoBehaviour
     {
         get
         {
-            return _PanMaterial;
+            return _PadMaterial;
         }
 
         set
         {
-            _PanMaterial = value;
+            _PadMaterial = value;
         }
     }
     public Texture2D PreviewImg

@@ -4,18 +4,18 @@ using System.Collections;
 public class LoadScene : MonoBehaviour
 {
     public UISlider LoadingBar;
-    AsyncOperation aopn;
+    AsyncOperation async;
 
     // Use this for initialization
     void Start()
     {
-        int Getscene = PlayerPrefs.GetInt("SceneID");
-        StartCoroutine(StartLoadingScenes(Getscene));
+        int sceneID = PlayerPrefs.GetInt("SceneID");
+        StartCoroutine(StartLoadingScenes(sceneID));
         
     }
-    void StartIsPercentage()
+    void AddPercentage()
     {
-        if (!aopn.isDone)
+        if (!async.isDone)
         {
             if (LoadingBar.value != 1.0f)
             {
@@ -25,33 +25,33 @@ public class LoadScene : MonoBehaviour
         
        
     }
-    IEnumerator StartLoadingScenes(int scenes)
+    IEnumerator StartLoadingScenes(int sceneID)
     {
-        float disPlayProgress = 0;
+        float displayProgress = 0;
         float toProgress = 0;
 
-        aopn = Application.LoadLevelAsync(scenes);
-        aopn.allowSceneActivation = false;
+        async = Application.LoadLevelAsync(sceneID);
+        async.allowSceneActivation = false;
 
-        while (aopn.progress < 0.9f)
+        while (async.progress < 0.9f)
         {
-            toProgress = aopn.progress * 100;
-            while (disPlayProgress < toProgress)
+            toProgress = async.progress * 100;
+            while (displayProgress < toProgress)
             {
-                ++disPlayProgress;
-                StartIsPercentage();
+                ++displayProgress;
+                AddPercentage();
                 yield return new WaitForEndOfFrame();
             }
             yield return new WaitForEndOfFrame();
         }
         toProgress = 100;
-        while (disPlayProgress < toProgress)
+        while (displayProgress < toProgress)
         {
-            ++disPlayProgress;
-            StartIsPercentage();
+            ++displayProgress;
+            AddPercentage();
             yield return new WaitForEndOfFrame();
         }
         
-        aopn.allowSceneActivation = true;
+        async.allowSceneActivation = true;
     }
 }

@@ -442,9 +442,9 @@ public class Tracker : MonoBehaviour
     /// <summary>
     /// Pausing stops both the tracker and the camera. Resuming always restarts them.
     /// </summary>
-    private void OnApplicationPause(bool pasusestatus)
+    private void OnApplicationPause(bool pauseStatus)
     {
-    	if (pasusestatus){//暂停时
+    	if (pauseStatus){//暂停时
     		StopTracker();
     	}else
     	{
