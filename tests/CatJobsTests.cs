@@ -1,4 +1,4 @@
-// Jobs 1-12: the first launch, the init screen, the cat and the loading scene.
+// The first launch, the init screen, the cat and the loading scene.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 16 (the record sent), 28, 29 and 30: the app's calls to its server, with the server
+// The app's calls to its server (the face scan's record, logins, feedback, purchases), with the server
 // stand-in started here on a free loopback port.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Jobs 13-27, 31 and 32: the face-tracked try-on.
+// The face-tracked try-on.
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
